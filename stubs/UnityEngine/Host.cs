@@ -122,14 +122,15 @@ namespace UnityEngine
                 if (body != null && !body.isKinematic && !body.asleep) body.Step(dt);
 
             var colliders = live.SelectMany(o => o.components.OfType<Collider>()).ToList();
+            var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((a.isTrigger || b.isTrigger) && (ra != null || rb != null) && ra != rb && a.Overlaps(b)) now.Add((a, b));
+                    if ((a.isTrigger || b.isTrigger) && (bodies[i] != null || bodies[j] != null) && bodies[i] != bodies[j] && a.Overlaps(b))
+                        now.Add((a, b));
                 }
             }
             foreach (var pair in touching) if (!now.Contains(pair)) Send(pair, "OnTriggerExit");
