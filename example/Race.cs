@@ -52,7 +52,7 @@ public static class Race
         var timer = Make("Timer", null).AddComponent<TimerController>();
         var scores = Make("ScoresScreen", null).AddComponent<ScoresScript>();
         Host.Set(scores, "scoresCamera", Make("ScoresCamera", scores.gameObject, 0, 101, -5).AddComponent<Camera>());
-        for (int i = 0; i < 4; i++) Player(i, pool, scores, timer);
+        for (int i = 0; i < 4; i++) Player(i, pool, scores);
         scores.enabled = false;
         scores.gameObject.SetActive(false);
 
@@ -105,7 +105,7 @@ public static class Race
     /// An inactive player slot in the pool: the bottle with its collectors, its camera, force pivot
     /// and HUD beer bar; and its panel and podium on the scores screen.
     /// </summary>
-    static void Player(int i, GameObject pool, ScoresScript scores, TimerController timer)
+    static void Player(int i, GameObject pool, ScoresScript scores)
     {
         float z = 2 * i;
         var slot = Make("Player" + (i + 1), pool);
