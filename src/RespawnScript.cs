@@ -10,19 +10,12 @@ public class RespawnScript : MonoBehaviour
     private Transform respawnLookAt;
     [SerializeField]
     private Transform respawnCamPoint;
-    private Transform playerCam;
-    private Transform playerForcePivot;
 
     void OnTriggerEnter(Collider other)
     {
         if (other.tag == "Player")
         {
-            // The coroutine first runs past its wait after this method returns, so the fields
-            // below are set before it reads them.
             StartCoroutine(RespawnPlayer(other.gameObject));
-            // Camera and pivot are found by name among the bottle's parent's children.
-            playerCam = other.transform.parent.Find("PlayerCam");
-            playerForcePivot = other.transform.parent.Find("ForcePivot");
         }
     }
 
@@ -32,6 +25,10 @@ public class RespawnScript : MonoBehaviour
     /// </summary>
     IEnumerator RespawnPlayer(GameObject collided)
     {
+        // Camera and pivot are found by name among the bottle's parent's children, for this
+        // bottle alone, so another player's respawn meanwhile doesn't move them.
+        Transform playerCam = collided.transform.parent.Find("PlayerCam");
+        Transform playerForcePivot = collided.transform.parent.Find("ForcePivot");
         yield return new WaitForSeconds(1f);
 
         collided.GetComponent<Rigidbody>().Sleep();

@@ -241,11 +241,14 @@ public class RaceTests
     }
 
     [Fact]
-    public void FallenBottleRespawnsASecondLaterWithItsCameraAndPivot()
+    public void FallenBottlesRespawnASecondLaterEachWithItsOwnCameraAndPivot()
     {
-        var bottle = Start();
+        var bottle = Start(2);
+        var second = GameObject.Find("Bottle2");
         Put(bottle, 0, -60);
-        int frames = 0;
+        Frames(9);
+        Put(second, 0, -60);
+        int frames = 10;
         for (; bottle.transform.position.y < -10; frames++) Host.Frame(Race.Step);
         Assert.InRange(frames, 50, 51);
         var camPoint = GameObject.Find("RespawnCamPoint").transform.position;
@@ -254,6 +257,9 @@ public class RaceTests
         Near(camPoint, Slot(bottle, "ForcePivot").position);
         Near(Vector3.forward, bottle.transform.forward);
         Assert.Equal(0, bottle.GetComponent<Rigidbody>().velocity.magnitude);
+        for (; second.transform.position.y < -10;) Host.Frame(Race.Step);
+        Near(camPoint, Slot(second, "PlayerCam").position);
+        Near(camPoint, Slot(second, "ForcePivot").position);
     }
 
     [Fact]
