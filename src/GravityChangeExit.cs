@@ -36,10 +36,11 @@ public class GravityChangeExit : MonoBehaviour
         if (other.tag == "Player")
         {
             // Restores normal gravity and zero drag, and halves the force to undo the earlier
-            // doubling.
-            other.gameObject.GetComponent<BottlesGravity>().gravityDirection = new Vector3(0.0f, 1.0f, 0.0f);
-            other.gameObject.GetComponent<Rigidbody>().drag = 0;
-            other.gameObject.GetComponent<PlayerController>().accelerationForce = initialAccelerationForce/2f;
+            // doubling; a player backing out by the start side keeps the tilted start state.
+            bool back = other.transform.position.x < 10.9365f;
+            other.gameObject.GetComponent<BottlesGravity>().gravityDirection = back ? startGravity : new Vector3(0.0f, 1.0f, 0.0f);
+            other.gameObject.GetComponent<Rigidbody>().drag = back ? 20 : 0;
+            other.gameObject.GetComponent<PlayerController>().accelerationForce = back ? initialAccelerationForce : initialAccelerationForce/2f;
         }
     }
 }
