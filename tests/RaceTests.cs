@@ -257,7 +257,7 @@ public class RaceTests
         Near(camPoint, Slot(bottle, "ForcePivot").position);
         Near(Vector3.forward, bottle.transform.forward);
         Assert.Equal(0, bottle.GetComponent<Rigidbody>().velocity.magnitude);
-        for (; second.transform.position.y < -10;) Host.Frame(Race.Step);
+        while (second.transform.position.y < -10) Host.Frame(Race.Step);
         Near(camPoint, Slot(second, "PlayerCam").position);
         Near(camPoint, Slot(second, "ForcePivot").position);
     }
