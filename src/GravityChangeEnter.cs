@@ -37,7 +37,7 @@ public class GravityChangeEnter : MonoBehaviour
             // Sets the end state outright, so it holds even if the last Stay frame fell short of x
             // = 3.412; a player backing out by the start side gets the start state back.
             bool back = other.transform.position.x < 1.847f;
-            other.gameObject.GetComponent<BottlesGravity>().gravityDirection = back ? startGravity : new Vector3(0.0f, 0.7f, -0.3f);
+            other.gameObject.GetComponent<BottlesGravity>().gravityDirection = back ? startGravity : targetGravity;
             other.gameObject.GetComponent<Rigidbody>().drag = back ? 0.8f : 20;
             other.gameObject.GetComponent<PlayerController>().accelerationForce = back ? initialAccelerationForce : initialAccelerationForce * 2;
         }

@@ -38,7 +38,7 @@ public class GravityChangeExit : MonoBehaviour
             // Restores normal gravity and zero drag, and halves the force to undo the earlier
             // doubling; a player backing out by the start side keeps the tilted start state.
             bool back = other.transform.position.x < 10.9365f;
-            other.gameObject.GetComponent<BottlesGravity>().gravityDirection = back ? startGravity : new Vector3(0.0f, 1.0f, 0.0f);
+            other.gameObject.GetComponent<BottlesGravity>().gravityDirection = back ? startGravity : targetGravity;
             other.gameObject.GetComponent<Rigidbody>().drag = back ? 20 : 0;
             other.gameObject.GetComponent<PlayerController>().accelerationForce = back ? initialAccelerationForce : initialAccelerationForce/2f;
         }
