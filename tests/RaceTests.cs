@@ -8,7 +8,7 @@ using Xunit;
 // Every test plays the stand-in's one scene.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The game's jobs, played frame by frame in the example's race scene.</summary>
+/// <summary>The game's features, played frame by frame in the example's race scene.</summary>
 public class RaceTests
 {
     public RaceTests() => Host.Clear();
